@@ -41,6 +41,8 @@ public static class Scenes
         var emptyLot = World("BoxColliderEmpty", 0, 0, 0, parent: plot);
         emptyLot.AddComponent<MeshRenderer>().enabled = false;
         emptyLot.SetActive(false);
+        // The lot's info sign stands on it.
+        World("buttonInfo", 0, 4, 0, parent: plot);
         var opening = World("WallOpening", 4, 1, 6);
         Box(opening, new Vector3(1.2f, 2, 0.2f));
         opening.AddComponent<PosWindow>()._PosWindow = World("WindowPoint", 4, 0.5f, 6, parent: opening);

@@ -143,6 +143,7 @@ public class Tutorial : MonoBehaviour, IRewardedVideoAdListener
     {
         if (Minutes > 2)
         {
+            Appodeal.setRewardedVideoCallbacks(this);
             Appodeal.show(128);
         }
     }

@@ -25,7 +25,7 @@ public class MenuTests : Scene
         Launch();
         Do("press Menu.OnSettings 0");
         Assert.True(Active("Settings"));
-        Assert.False(new[] { "OB1", "OB2", "OB3", "OB5" }.Any(Active));
+        Assert.DoesNotContain(new[] { "OB1", "OB2", "OB3", "OB5" }, Active);
         Do("slide sliderGraph 3", "press Menu.OnChangeGraph sliderGraph", "slide sliderSensytiv 4");
         Assert.Equal(5, QualitySettings.GetQualityLevel());
         Do("press Menu.OnSettings 1");
