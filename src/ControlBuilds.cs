@@ -113,6 +113,7 @@ public class ControlBuilds : MonoBehaviour , IRewardedVideoAdListener {
         ObjectReklama.SetActive(false);
     }
 	public void OnGoGetMoney () {
+        Appodeal.setRewardedVideoCallbacks(this);
         Appodeal.show(128);
     }
 

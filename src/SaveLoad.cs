@@ -143,6 +143,7 @@ public class SaveLoad : MonoBehaviour
                 PlayerPrefs.SetFloat("RotY" + ThisNumSav, _object.transform.eulerAngles.y);
                 PlayerPrefs.SetFloat("RotZ" + ThisNumSav, _object.transform.eulerAngles.z);
          PlayerPrefs.SetInt("NumCodeDetal" + ThisNumSav, _object.GetComponent<NumberCode>().NumberCodeDetal);
+         _object.GetComponent<NumberCode>().NumSav = ThisNumSav;
         ThisNumSav += 1;
          PlayerPrefs.SetInt("ThisNumSav", ThisNumSav);
     }
