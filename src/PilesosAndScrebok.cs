@@ -439,6 +439,13 @@ public class PilesosAndScrebok : MonoBehaviour {
                         ButtonUse.SetActive (false);
                         LastSkrebPilesos = null;
                     }
+                } else if (hit.collider.gameObject.tag == "Pilesos" || hit.collider.gameObject.tag == "Skrebok") {
+                    // A tool lying in the world can be taken only with no tool held.
+                    if (_ControlBuilds.InterfaceButBuild.activeSelf == false && ModePilesosScreb == string.Empty) {
+                        Tags = hit.collider.gameObject.tag;
+                        LastSkrebPilesos = hit.collider.gameObject;
+                        ButtonUse.SetActive (true);
+                    }
                 } else if (hit.collider.gameObject.tag == "PolGraz") {
                     // The target is remembered even without the right tool. The aim circle shows
                     // only when the vacuum is out.
