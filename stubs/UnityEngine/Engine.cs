@@ -129,7 +129,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every enabled script on an active object, as Unity does.</summary>
-        public static void Send(string message)
+        internal static void Send(string message)
         {
             foreach (var b in Running().ToList()) if (b.Alive && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
         }

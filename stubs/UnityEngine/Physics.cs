@@ -40,7 +40,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public override string ToString() => collider is null ? "none" : collider.name + " at " + point;
     }
 
@@ -67,7 +66,7 @@ namespace UnityEngine
                 if (Enter(box, origin, dir, out float t) && t <= best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = box, point = origin + dir * t, distance = t };
+                    hitInfo = new RaycastHit { collider = box, point = origin + dir * t };
                 }
             }
             return !(hitInfo.collider is null);
