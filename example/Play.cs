@@ -30,8 +30,9 @@ public static class Play
     {
         var parts = line.Trim().Split(' ', 2);
         string rest = parts.Length > 1 ? parts[1].Trim() : "";
-        var target = parts[0] == "look" || parts[0] == "go" || parts[0] == "show" ? Find(rest) : null;
-        if (target == null && (parts[0] == "look" || parts[0] == "go" || parts[0] == "show"))
+        bool onObject = parts[0] == "look" || parts[0] == "go" || parts[0] == "show";
+        var target = onObject ? Find(rest) : null;
+        if (onObject && target == null)
         {
             Console.WriteLine("no object named " + rest);
             return;

@@ -59,7 +59,7 @@ namespace UnityEngine
             Starts();
             Send("FixedUpdate");
             Physics.Triggers();
-            Starts();
+            Starts(); // what came to life in the physics step starts before its first Update
             Send("Update");
             foreach (var r in routines.ToList()) if (r.wake <= Time.time) Step(r);
             Send("LateUpdate");
@@ -181,13 +181,14 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             copy.transform.position = position ?? original.transform.position;
             copy.transform.rotation = rotation ?? original.transform.rotation;
-            foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
+            foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
+            {
                 foreach (var f in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                     f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
-            foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 foreach (var p in pair.Key.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                    .Where(p => p.CanWrite && p.GetSetMethod() != null && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(Object)))
+                    .Where(p => p.GetSetMethod() != null && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(Object)))
                     p.SetValue(pair.Value, Remap(p.GetValue(pair.Key), map));
+            }
             Awaken(copy);
             return copy;
         }
