@@ -174,13 +174,13 @@ namespace UnityEngine
 
         /// <summary>Instantiate: a copy of the whole hierarchy with each component and its public
         /// values; references into the original hierarchy point into the copy.</summary>
-        internal static GameObject Copy(GameObject original, Vector3? position = null, Quaternion? rotation = null)
+        internal static GameObject Copy(GameObject original, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>();
             var copy = CopyTree(original.transform, null, map);
             copy.name = original.name + "(Clone)";
-            copy.transform.position = position ?? original.transform.position;
-            copy.transform.rotation = rotation ?? original.transform.rotation;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
                 foreach (var f in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))

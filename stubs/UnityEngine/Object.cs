@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Engine.Destroy(o);
         public static void DontDestroyOnLoad(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).transform.root.gameObject.keep = true;
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Copy((GameObject)(Object)original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)(Object)Engine.Copy((GameObject)(Object)original, position, rotation);
     }
