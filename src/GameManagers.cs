@@ -381,14 +381,14 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
         print("Video closed");
     }
     /// <summary>
-    /// The reward always unlocks House[1], the ad house, whatever Sel is. Only the counter check
-    /// looks at Sel.
+    /// The reward always unlocks House[1], the ad house, whatever Sel is. It is counted only if it was
+    /// not owned yet, and only the counter check looks at Sel.
     /// </summary>
     public void onRewardedVideoFinished(int amount, string name)
     {
         ButtonBuy.SetActive(false);
         ButtonNextBuy.SetActive(false);
-        if (House[Sel].EmptyHouse == false)
+        if (House[Sel].EmptyHouse == false && PlayerPrefs.GetInt(House[1].NameHouse) == 0)
         {
             _Tutorial.countHouse += 1;
             PlayerPrefs.SetInt("countHouse", _Tutorial.countHouse);

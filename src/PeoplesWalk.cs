@@ -48,7 +48,7 @@ public class PeoplesWalk : MonoBehaviour
         // remaining distance, so the walker speeds up and Lerp clamps it at 1. For example, after
         // 4 s at smoothing 0.5 with 10 m left, it covers 0.2 of the gap per frame.
         float coveredDist = (Time.time - startTime) * smoothing;
-        float fractDist = coveredDist / dist;
+        float fractDist = dist > 0 ? coveredDist / dist : 1f; // on the point itself there is nothing left to cover
         gameObject.transform.position = Vector3.Lerp(gameObject.transform.position, wayPoints[waypoint].gameObject.transform.position, (fractDist)); //скорость движения
     }
 }

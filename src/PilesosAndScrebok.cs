@@ -174,6 +174,7 @@ public class PilesosAndScrebok : MonoBehaviour {
             LastPacket.GetComponent<Rigidbody> ().isKinematic = false;
             LastPacket.GetComponent<BoxCollider> ().enabled = true;
             LastPacket = null;
+            Tags = string.Empty;
         }
         ButtonBackSP.SetActive (false);
     }
@@ -364,12 +365,12 @@ public class PilesosAndScrebok : MonoBehaviour {
             if (YesWR == 1) {
                
 
-                             if (Tags == "PolGraz") {
+                             if (Tags == "PolGraz" && ModePilesosScreb == "Pilesos") {
                               
                                  Pilesos = 2;
                              }
 
-                             if (Tags == "WindowGraz") {
+                             if (Tags == "WindowGraz" && ModePilesosScreb == "Skrebok") {
                                  
                                  Skrebok = 2;
                              }
@@ -391,6 +392,12 @@ public class PilesosAndScrebok : MonoBehaviour {
     void FixedUpdate () {
         _Animator.SetInteger ("Pilesos", Pilesos);
         _Animator.SetInteger ("Skrebok", Skrebok);
+        // A bag that was only looked at is let go (a carried one is on layer 2); the ray below takes it
+        // again while it is still aimed at.
+        if (LastPacket != null && LastPacket.layer != 2) {
+            LastPacket = null;
+            Tags = string.Empty;
+        }
 
         if (Physics.Raycast (RayObject.transform.position, RayObject.transform.forward, out hit, Distance)) {
             //если луч во что-то попал, то выполняется тело условия

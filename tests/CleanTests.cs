@@ -30,7 +30,9 @@ public class CleanTests : Scene
     public void CleaningDropsABagWorthWhatWasCleaned()
     {
         LaunchGame();
-        Do("press PilesosAndScrebok.OnSkrebokUpDown", "look WindowDirt", "press PilesosAndScrebok.OnUseButton 1", "wait 1");
+        Do("press PilesosAndScrebok.OnSkrebokUpDown", "look FloorDirt", "press PilesosAndScrebok.OnUseButton 1", "wait 1");
+        Assert.Equal(100, Grime("FloorDirt").FadeA);
+        Do("press PilesosAndScrebok.OnUseButton 0", "look WindowDirt", "press PilesosAndScrebok.OnUseButton 1", "wait 1");
         Assert.Equal(90, Grime("WindowDirt").FadeA, 1);
         Assert.Equal("10%", TextOf("TextProcent"));
         Assert.Equal(0.1f, Get<Image>("ImageCircle2").fillAmount, 2);
@@ -55,9 +57,11 @@ public class CleanTests : Scene
             "press PilesosAndScrebok.OnPilesosUpDown", "look Paket(Clone)", "press PilesosAndScrebok.OnUseButton 1");
         var bag = Play.Find("Paket(Clone)");
         Assert.Equal((2, "SpawnPacket"), (bag.layer, bag.transform.parent.name));
-        Do("press PilesosAndScrebok.OnBackLPButton");
+        Do("look Bin", "press PilesosAndScrebok.OnBackLPButton", "press PilesosAndScrebok.OnUseButton 1");
         Assert.Equal(0, bag.layer);
         Assert.Null(bag.transform.parent);
+        Do("look Paket(Clone)", "look Bin");
+        Assert.NotEqual("Musorka", Tools.Tags);
         Do("look Paket(Clone)", "press PilesosAndScrebok.OnUseButton 1", "look Bin");
         Assert.Equal("Musorka", Tools.Tags);
         Do("press PilesosAndScrebok.OnUseButton 1", "wait 0.02");

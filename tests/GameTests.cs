@@ -188,6 +188,10 @@ public class GameTests : Scene
         Assert.True(Vector3.Distance(walker.position, Play.Find("WayPoint0").transform.position) > 1);
         for (int frames = 0; walk.wayPoints[0].name != "WayPoint2" && frames < 1000; frames++) Engine.Frame();
         Assert.True(Vector3.Distance(walker.position, Play.Find("WayPoint2").transform.position) < 1);
+        walk.waypoint = 2;
+        walker.position = walk.wayPoints[2].transform.position;
+        Engine.Frame();
+        Assert.True(Vector3.Distance(walker.position, Play.Find("WayPoint0").transform.position) < 0.01f);
     }
 
     [Fact]
