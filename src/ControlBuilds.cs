@@ -114,7 +114,7 @@ public class ControlBuilds : MonoBehaviour , IRewardedVideoAdListener {
     }
 	public void OnGoGetMoney () {
         Appodeal.setRewardedVideoCallbacks(this);
-        Appodeal.show(128);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
     }
 
     void LateUpdate()

@@ -353,7 +353,7 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
         if (nm == 2)
         {
             Time.timeScale = 1f;
-            Appodeal.show(128);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
         if (nm == 3)
         {
@@ -448,7 +448,7 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
     public void OnBuyReklamaHouse()
     {
         Appodeal.setRewardedVideoCallbacks(this);
-        Appodeal.show(128);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
     }
 
 

@@ -67,7 +67,7 @@ public class Menu : MonoBehaviour, IRewardedVideoAdListener
     }
     public void OnShowReward()
     {
-        Appodeal.show(128);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
     }
     /// <summary>
     /// nm 0 opens settings and hides the menu objects. nm 1 closes settings and saves the

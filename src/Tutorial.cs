@@ -144,7 +144,7 @@ public class Tutorial : MonoBehaviour, IRewardedVideoAdListener
         if (Minutes > 2)
         {
             Appodeal.setRewardedVideoCallbacks(this);
-            Appodeal.show(128);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
     }
 
