@@ -113,7 +113,7 @@ public class PilesosAndScrebok : MonoBehaviour {
                     // A bag drops only if more than 10 was earned. Smaller amounts are thrown away
                     // when MonetZapoln is reset below.
                     if (MonetZapoln > 10f) {
-                        GameObject Packet = Instantiate (PrefabPacket, new Vector3 (SpawnPacket.transform.position.x, SpawnPacket.transform.position.y, SpawnPacket.transform.position.z), PrefabPacket.transform.rotation) as GameObject;
+                        GameObject Packet = Instantiate (PrefabPacket, new Vector3 (SpawnPacket.transform.position.x, SpawnPacket.transform.position.y, SpawnPacket.transform.position.z), PrefabPacket.transform.rotation);
                         Packet.GetComponent<Paket> ().MonetZapoln = Mathf.RoundToInt (MonetZapoln);
                     }
                     MonetZapoln = 0;

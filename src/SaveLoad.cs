@@ -51,7 +51,7 @@ public class SaveLoad : MonoBehaviour
                                 Q = _ControlBuilds.NamesDoors.Length;
             }
         }
-       GameObject Object = Instantiate (_Object, new Vector3 (PlayerPrefs.GetFloat ("PosX" + numThisSav), PlayerPrefs.GetFloat ("PosY" + numThisSav), PlayerPrefs.GetFloat ("PosZ" + numThisSav)), Quaternion.Euler(PlayerPrefs.GetFloat ("RotX" + numThisSav), PlayerPrefs.GetFloat ("RotY" + numThisSav), PlayerPrefs.GetFloat ("RotZ" + numThisSav))) as GameObject;
+       GameObject Object = Instantiate (_Object, new Vector3 (PlayerPrefs.GetFloat ("PosX" + numThisSav), PlayerPrefs.GetFloat ("PosY" + numThisSav), PlayerPrefs.GetFloat ("PosZ" + numThisSav)), Quaternion.Euler(PlayerPrefs.GetFloat ("RotX" + numThisSav), PlayerPrefs.GetFloat ("RotY" + numThisSav), PlayerPrefs.GetFloat ("RotZ" + numThisSav)));
        // A restored object must not follow the placement ray.
        Destroy (Object.GetComponent<RayControl> ());
        Object.transform.position = new Vector3 (PlayerPrefs.GetFloat ("PosX" + numThisSav), PlayerPrefs.GetFloat ("PosY" + numThisSav), PlayerPrefs.GetFloat ("PosZ" + numThisSav));
