@@ -95,9 +95,9 @@ public class ControlBuilds : MonoBehaviour , IRewardedVideoAdListener {
         // Adds a fixed 1200 to the saved "Money" key each time a rewarded video finishes, so with
         // 300 saved the balance becomes 1500. The amount and name passed by the ad network are not
         // used.
-        int in1 = PlayerPrefs.GetInt("Money");
-        in1 = in1 + 1200;
-        PlayerPrefs.SetInt("Money", in1);
+        int money = PlayerPrefs.GetInt("Money");
+        money = money + 1200;
+        PlayerPrefs.SetInt("Money", money);
         _GameManagers.TextMoney.text = PlayerPrefs.GetInt("Money").ToString();
         _GameManagers.TextMoney2.text = PlayerPrefs.GetInt("Money").ToString();
         // Recolours the shown price against the new balance: white when it can be afforded, red
@@ -163,12 +163,12 @@ public class ControlBuilds : MonoBehaviour , IRewardedVideoAdListener {
 		// button string skips the whole purchase.
 		if (typeBut == "Spawn" && _TriggerStroy.IsTrigger == true && LastEnableObject != null && LastEnableObject.GetComponent<OnTriggerShader>().IsTrigger == false) {					
 			ObjectButBuilds.SetActive (true);
-			int in1 = PlayerPrefs.GetInt("Money");
+			int money = PlayerPrefs.GetInt("Money");
 			// Subtracts the price shown in TextCost, not the item's Cost field. The two match only
 			// because OnEnableObject writes Cost into TextCost. No check is made here, so a price
 			// edited after OnUseDet could drive the balance negative.
-			in1 = in1 - System.Convert.ToInt32(TextCost.text);
-			PlayerPrefs.SetInt("Money", in1);
+			money = money - System.Convert.ToInt32(TextCost.text);
+			PlayerPrefs.SetInt("Money", money);
 			_GameManagers.TextMoney.text = PlayerPrefs.GetInt("Money").ToString();
 			_GameManagers.TextMoney2.text = PlayerPrefs.GetInt("Money").ToString();
 

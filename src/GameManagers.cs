@@ -214,9 +214,9 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
     {
         if (PlayerPrefs.GetInt("Money") >= House[Sel].CostHouse)
         {
-            int mn = PlayerPrefs.GetInt("Money");
-            mn -= House[Sel].CostHouse;
-            PlayerPrefs.SetInt("Money", mn);
+            int money = PlayerPrefs.GetInt("Money");
+            money -= House[Sel].CostHouse;
+            PlayerPrefs.SetInt("Money", money);
             TextMoney.text = PlayerPrefs.GetInt("Money").ToString();
             TextMoney2.text = PlayerPrefs.GetInt("Money").ToString();
             ButtonBuy.SetActive(false);
@@ -241,7 +241,7 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
         {
             if (Sel > 0)
             {
-                Sel += -1;
+                Sel -= 1;
                 // Normal houses show their price on the orange panel with the buy button.
                 // EmptyHouse ones use the blue panel and the next button.
                 if (House[Sel].EmptyHouse == false)
@@ -400,13 +400,13 @@ public class GameManagers : MonoBehaviour, IRewardedVideoAdListener
     /// </summary>
     public void OnLanguage()
     {
-        int l = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Lang") == 0)
         {
             PlayerPrefs.SetInt("Lang", 1);
-            l = 1;
+            switched = 1;
         }
-        if (l == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Lang") == 1)
             {

@@ -106,18 +106,18 @@ public class Menu : MonoBehaviour, IRewardedVideoAdListener
     }
 
     /// <summary>
-    /// Flips Sound between 1 and 0. The flag l stops the second check from flipping it straight
-    /// back.
+    /// Flips Sound between 1 and 0. The flag switched stops the second check from flipping it
+    /// straight back.
     /// </summary>
     public void OnSetSound()
     {
-        int l = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Sound") == 1)
         {
             PlayerPrefs.SetInt("Sound", 0);
-            l = 1;
+            switched = 1;
         }
-        if (l == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Sound") == 0)
             {
@@ -128,13 +128,13 @@ public class Menu : MonoBehaviour, IRewardedVideoAdListener
     }
     public void OnSetMusic()
     {
-        int l = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Music") == 1)
         {
             PlayerPrefs.SetInt("Music", 0);
-            l = 1;
+            switched = 1;
         }
-        if (l == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Music") == 0)
             {
@@ -164,9 +164,9 @@ public class Menu : MonoBehaviour, IRewardedVideoAdListener
     /// </summary>
     public void onRewardedVideoFinished(int amount, string name)
     {
-       int mn = PlayerPrefs.GetInt("Money");
-        mn += 1500;
-        PlayerPrefs.SetInt("Money", mn);
+       int money = PlayerPrefs.GetInt("Money");
+        money += 1500;
+        PlayerPrefs.SetInt("Money", money);
         TextMoney.text = PlayerPrefs.GetInt("Money").ToString();
     }
     public void OnLoadGame()
@@ -187,24 +187,24 @@ public class Menu : MonoBehaviour, IRewardedVideoAdListener
         {
             // [0, 0.9] > [0, 1]
             float progress = Mathf.Clamp01(ao.progress / 0.9f);
-            float prg2 = progress * 100;
+            float percent = progress * 100;
             // The bar is 11.93 units per percent, so it is 1193 wide when full.
-            ImageMaskLoad.rectTransform.sizeDelta = new Vector2(11.93f * prg2, ImageMaskLoad.rectTransform.sizeDelta.y);
+            ImageMaskLoad.rectTransform.sizeDelta = new Vector2(11.93f * percent, ImageMaskLoad.rectTransform.sizeDelta.y);
 
-            TextProcentLoad.text = Mathf.RoundToInt(prg2) + "%";
+            TextProcentLoad.text = Mathf.RoundToInt(percent) + "%";
 
             yield return null;
         }
     }
     public void OnLanguage()
     {
-        int l = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Lang") == 0)
         {
             PlayerPrefs.SetInt("Lang", 1);
-            l = 1;
+            switched = 1;
         }
-        if (l == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Lang") == 1)
             {

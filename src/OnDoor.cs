@@ -25,16 +25,16 @@ public class OnDoor : MonoBehaviour
         // Clicks during a running animation are ignored, so the clip is never cut mid-swing.
         if (!_Animation.isPlaying)
         {
-            // d stops the close branch from running in the same call that just opened the door.
-            int d = 0;
+            // opened stops the close branch from running in the same call that just opened the door.
+            int opened = 0;
             if (!doorOpen)
             {
                 _Animation.clip = _clipOpenDoor;
                 _Animation.Play();
                 doorOpen = true;
-                d = 1;
+                opened = 1;
             }
-            if (d == 0)
+            if (opened == 0)
             {
                 if (doorOpen)
                 {

@@ -206,7 +206,7 @@ public class PilesosAndScrebok : MonoBehaviour {
     /// </summary>
     public void OnPilesosUpDown(){
         if (OBSkrebok.activeSelf == false) {
-            int nm = 0;
+            int takenOut = 0;
             if (OBPilesos.activeSelf == false) {
 
                                 ImageButPilesos.sprite = SpritePilesosYes;
@@ -219,10 +219,10 @@ public class PilesosAndScrebok : MonoBehaviour {
                 Tags = string.Empty;
                 // This flag stops the put-away branch below from running on the same call, because
                 // OBPilesos has just become active.
-                nm = 1;
+                takenOut = 1;
             }
 
-            if (nm == 0 && OBPilesos.activeSelf == true) {
+            if (takenOut == 0 && OBPilesos.activeSelf == true) {
 
                                                 ImageButPilesos.sprite = SpritePilesosNo;
 
@@ -245,7 +245,7 @@ public class PilesosAndScrebok : MonoBehaviour {
     /// </summary>
     public void OnSkrebokUpDown(){
         if (OBPilesos.activeSelf == false) {
-            int nm = 0;
+            int takenOut = 0;
             if (OBSkrebok.activeSelf == false) {
 
                                ImageButSkrebok.sprite = SpriteSkrebokYes;
@@ -256,10 +256,10 @@ public class PilesosAndScrebok : MonoBehaviour {
                 Skrebok = 1;
 
                 Tags = string.Empty;
-                nm = 1;
+                takenOut = 1;
             }
 
-            if (nm == 0 && OBSkrebok.activeSelf == true) {
+            if (takenOut == 0 && OBSkrebok.activeSelf == true) {
                                                 ImageButSkrebok.sprite = SpriteSkrebokNo;
 
 
@@ -287,9 +287,9 @@ public class PilesosAndScrebok : MonoBehaviour {
             // Musorka is tagged only while LastPacket is set, so the carried bag is sold here for
             // its stored amount.
             if (Tags == "Musorka") {
-                int md = PlayerPrefs.GetInt ("Money");
-                md += LastPacket.GetComponent<Paket> ().MonetZapoln;
-                PlayerPrefs.SetInt ("Money", md);
+                int money = PlayerPrefs.GetInt ("Money");
+                money += LastPacket.GetComponent<Paket> ().MonetZapoln;
+                PlayerPrefs.SetInt ("Money", money);
 
                 _GameManagers.TextMoney.text = PlayerPrefs.GetInt ("Money").ToString ();
                 _GameManagers.TextMoney2.text = PlayerPrefs.GetInt ("Money").ToString ();

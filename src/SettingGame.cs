@@ -95,13 +95,13 @@ public class SettingGame : MonoBehaviour
     /// </summary>
     public void OnSetSound()
     {
-        int a = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Sound") == 1)
         {
             PlayerPrefs.SetInt("Sound", 0);
-            a = 1;
+            switched = 1;
         }
-        if (a == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Sound") == 0)
             {
@@ -117,13 +117,13 @@ public class SettingGame : MonoBehaviour
     /// </summary>
     public void OnSetMusic()
     {
-        int a = 0;
+        int switched = 0;
         if (PlayerPrefs.GetInt("Music") == 1)
         {
             PlayerPrefs.SetInt("Music", 0);
-            a = 1;
+            switched = 1;
         }
-        if (a == 0)
+        if (switched == 0)
         {
             if (PlayerPrefs.GetInt("Music") == 0)
             {
